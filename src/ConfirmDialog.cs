@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class ConfirmDialog : MonoBehaviour 
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+  
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// This component holds no members.
+/// </summary>
+public class SoundHandler : MonoBehaviour 
+{
+}

@@ -1,0 +1,106 @@
+using UnityEngine;
+
+/// <summary>
+/// Stage edge trigger. While a fighter is inside, dash back and pushback are disabled, and pressing
+/// away snaps the fighter back to the x where they entered.
+/// </summary>
+public class YouShallNotPass : MonoBehaviour {
+
+	private bool active;
+
+	private Vector3 pos;
+
+	private GameObject player;
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+
+		if (active && player != null) 
+		{
+            player.GetComponent<PlayerBehaviour>().dashBackPossible = false;
+			CheckForInput ();
+		}
+        else if (player != null)
+        {
+            // When the trigger is inactive, dash back is restored and the player is released so
+            // this runs only once.
+            player.GetComponent<PlayerBehaviour>().dashBackPossible = true;
+            player = null;
+        }
+
+	
+	}
+
+	void OnTriggerEnter(Collider other)
+	{
+		if (other.transform.name == "HitboxPlayer 1" || other.transform.name == "HitboxPlayer 2") 
+		{
+			active = true;
+
+			Debug.Log ("other.Pos: " + other.transform.position);
+			
+			// CheckForInput pins x to this entry position.
+			pos = other.transform.root.position;
+
+            player = other.transform.root.gameObject;
+
+            other.transform.root.GetComponent<CombatBehaviour>().pushBackPossible = false;
+        }
+	}
+
+	void OnTriggerStay(Collider other)
+	{
+		// This picks up any collider without checking its name, and pos keeps its last value.
+		if (player == null) 
+		{
+			active = true;
+			player = other.transform.root.gameObject;
+		}
+	}
+
+	void OnTriggerExit(Collider other)
+	{
+		// This is cleared on any collider's exit, not only hitboxes.
+		active = false;
+
+		if (other.transform.name == "HitboxPlayer 1" || other.transform.name == "HitboxPlayer 2") 
+		{
+            other.transform.root.GetComponent<CombatBehaviour>().pushBackPossible = true;
+        }
+    }
+
+	void CheckForInput()
+	{
+
+
+		// Player 1 moves back with positive input, or negative when inverse. Player 2 is the
+		// opposite.
+		if (player.transform.name == "Player 1") {
+			if (player.GetComponent<State> ().inverse && Input.GetAxis (player.GetComponent<PlayerBehaviour> ().InputHorizontal) < 0) 
+			{
+				player.transform.root.position = new Vector3 (pos.x, player.transform.root.position.y, player.transform.root.position.z);
+
+			} else if (!player.GetComponent<State> ().inverse && Input.GetAxis (player.GetComponent<PlayerBehaviour> ().InputHorizontal) > 0)
+			{
+				player.transform.root.position = new Vector3 (pos.x, player.transform.root.position.y, player.transform.root.position.z);
+			}
+		
+		} else if (player.transform.name == "Player 2")
+		{
+			if (player.GetComponent<State> ().inverse && Input.GetAxis (player.GetComponent<PlayerBehaviour> ().InputHorizontal) > 0)
+			{
+				player.transform.root.position = new Vector3 (pos.x, player.transform.root.position.y, player.transform.root.position.z);
+
+			} else if (!player.GetComponent<State> ().inverse && Input.GetAxis (player.GetComponent<PlayerBehaviour> ().InputHorizontal) < 0)
+			{
+				player.transform.root.position = new Vector3 (pos.x, player.transform.root.position.y, player.transform.root.position.z);
+			}
+			
+		}
+	}
+}
