@@ -1,6 +1,8 @@
 using UnityEngine;
 using System;
 
+public delegate void CharacterDialogFinished(CharacterDialog d);
+
 /// <summary>
 /// Character or level choice for two players; finished is called once both are ready.
 /// </summary>

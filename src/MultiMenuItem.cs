@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public delegate void ConfirmAction();
+
 /// <summary>
 /// Parent class of items that work with the MultiMenu
 /// </summary>

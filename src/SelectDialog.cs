@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public delegate void DialogFinished(SelectDialog d);
+
 public class SelectDialog : Dialog 
 {
 	public float cooldownTime;

@@ -1,0 +1,98 @@
+// Program.cs: the start; loads a scene on the engine stand-in, reads input commands from stdin and prints what a player would see and hear.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+
+public static class Program
+{
+    static readonly Dictionary<Renderer, string> shownRenderers = new Dictionary<Renderer, string>();
+
+    public static void Main(string[] args)
+    {
+        Engine.Reset();
+        Scenes.Register();
+        Engine.LoadScene(args.Length > 0 ? args[0] : "ConfigurableStage");
+        string line;
+        while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+        {
+            var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0) continue;
+            string rest = string.Join(" ", words.Skip(1));
+            switch (words[0])
+            {
+                case "hold":
+                    if (words.Length > 2 && float.TryParse(words[^1], NumberStyles.Float, CultureInfo.InvariantCulture, out float value))
+                        Engine.Hold(string.Join(" ", words.Skip(1).Take(words.Length - 2)), value);
+                    else
+                        Engine.Hold(rest);
+                    break;
+                case "release": Engine.Release(rest); break;
+                case "press": Engine.Press(rest); break;
+                case "key": Engine.KeyUp(rest); break;
+                case "pads": Engine.Pads = int.Parse(rest); break;
+                case "wait": Engine.Run(float.Parse(rest, CultureInfo.InvariantCulture)); Print(); break;
+                case "gizmos": foreach (var d in Engine.DrawGizmos()) Console.WriteLine("  gizmo " + d); break;
+                case "quit": return;
+                default: Console.WriteLine("unknown command: " + line); break;
+            }
+        }
+    }
+
+    static string F(float v) => v.ToString("0.##", CultureInfo.InvariantCulture);
+    static string V(Vector3 v) => "(" + F(v.x) + "," + F(v.y) + "," + F(v.z) + ")";
+
+    static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+
+    static bool ActiveInHierarchy(GameObject g)
+    {
+        for (var t = g.transform; t != null; t = t.parent)
+            if (!t.gameObject.activeSelf) return false;
+        return true;
+    }
+
+    // One block per wait: scene, time and fade, then draws, banners, changed renderers, animations, sounds, log.
+    static void Print()
+    {
+        Console.WriteLine("--- " + Engine.LoadedScene + " t=" + F(Time.time) + " fade=" + F(CameraFade.Alpha));
+        foreach (var d in Engine.Draws)
+            if (d.Rect.width > 0 && d.Rect.height > 0)
+                Console.WriteLine("  draw " + d.Kind + " '" + d.Content + "' [" + F(d.Rect.x) + "," + F(d.Rect.y) + " " + F(d.Rect.width) + "x" + F(d.Rect.height) + "]");
+
+        var objects = Engine.SceneObjects.Where(ActiveInHierarchy).ToList();
+        foreach (var g in objects)
+        {
+            var gui = g.GetComponent<GUITexture>();
+            if (gui != null && gui.enabled)
+                Console.WriteLine("  banner " + g.name + " '" + (gui.texture != null ? gui.texture.name : "") + "' at " + F(g.transform.position.x) + "," + F(g.transform.position.y));
+        }
+
+        var seen = new HashSet<Renderer>();
+        foreach (var g in objects)
+        {
+            var r = g.GetComponent<Renderer>();
+            if (r == null) continue;
+            seen.Add(r);
+            var m = r.material;
+            string state = (r.enabled ? "" : "hidden ") + (m == null ? "-" : m.name + (m.mainTexture != null ? " '" + m.mainTexture.name + "'" : ""));
+            if (!shownRenderers.TryGetValue(r, out var last) || last != state)
+                Console.WriteLine("  renderer " + PathOf(g.transform) + ": " + state);
+            shownRenderers[r] = state;
+        }
+        foreach (var r in shownRenderers.Keys.Where(r => !seen.Contains(r)).ToList()) shownRenderers.Remove(r);
+
+        foreach (var g in objects)
+        {
+            var a = g.GetComponent<Animation>();
+            if (a == null) continue;
+            string playing = "";
+            foreach (AnimationState s in a)
+                if (a.IsPlaying(s.name)) playing = s.name;
+            Console.WriteLine("  anim " + PathOf(g.transform) + " " + (playing == "" ? "-" : playing) + " at " + V(g.transform.position));
+        }
+
+        foreach (var s in Engine.TakeSounds()) Console.WriteLine("  sound " + s);
+        foreach (var l in Engine.TakeLog()) Console.WriteLine("  log " + l);
+    }
+}
