@@ -45,13 +45,6 @@ public static class Program
 
     static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 
-    static bool ActiveInHierarchy(GameObject g)
-    {
-        for (var t = g.transform; t != null; t = t.parent)
-            if (!t.gameObject.activeSelf) return false;
-        return true;
-    }
-
     // One block per wait: scene, time and fade, then draws, banners, changed renderers, animations, sounds, log.
     static void Print()
     {
@@ -60,7 +53,7 @@ public static class Program
             if (d.Rect.width > 0 && d.Rect.height > 0)
                 Console.WriteLine("  draw " + d.Kind + " '" + d.Content + "' [" + F(d.Rect.x) + "," + F(d.Rect.y) + " " + F(d.Rect.width) + "x" + F(d.Rect.height) + "]");
 
-        var objects = Engine.SceneObjects.Where(ActiveInHierarchy).ToList();
+        var objects = Engine.SceneObjects.Where(g => g.activeInHierarchy).ToList();
         foreach (var g in objects)
         {
             var gui = g.GetComponent<GUITexture>();
@@ -93,6 +86,7 @@ public static class Program
         }
 
         foreach (var s in Engine.TakeSounds()) Console.WriteLine("  sound " + s);
+        foreach (var e in Engine.TakeEffects()) Console.WriteLine("  effect " + e);
         foreach (var l in Engine.TakeLog()) Console.WriteLine("  log " + l);
     }
 }

@@ -177,8 +177,9 @@ public static class Scenes
         var hitbox = Child(root, "Hitbox");
         hitbox.tag = "Hitbox";
         Box(hitbox, new Vector3(0, 1, 0), new Vector3(0.9f, 2, 0.6f), true);
-        // Hands reach 0.47 in front: with the enemy's Hitbox (half width 0.45) they touch below a
-        // distance of 0.92, so at the SnapPoint (0.9) but not at the ~1.5 of ordinary play.
+        // Hands reach 0.455 in front: with the enemy's Hitbox (half width 0.45) they touch below a
+        // distance of 0.905, so where an ultra dash ends (the enemy's SnapPoint, 0.9) but not at the
+        // ~1.5 of ordinary play.
         GameObject Limb(string name, float x, float y, float z, float w, float h)
         {
             var g = Child(root, name, x, y, z);
@@ -186,8 +187,8 @@ public static class Scenes
             g.AddComponent<CollisionHitbox>();
             return g;
         }
-        combat.attackbox1 = Limb("AttackBoxLeftHand", 0.25f, 1.3f, 0.1f, 0.44f, 0.25f);
-        combat.attackbox2 = Limb("AttackBoxRightHand", 0.25f, 1.3f, -0.1f, 0.44f, 0.25f);
+        combat.attackbox1 = Limb("AttackBoxLeftHand", 0.25f, 1.3f, 0.1f, 0.41f, 0.25f);
+        combat.attackbox2 = Limb("AttackBoxRightHand", 0.25f, 1.3f, -0.1f, 0.41f, 0.25f);
         Fill(Limb("AttackBoxLeftFoot", 0.1f, 0.1f, 0.1f, 0.25f, 0.25f).AddComponent<Footsteps>());
         Fill(Limb("AttackBoxRightFoot", 0.1f, 0.1f, -0.1f, 0.25f, 0.25f).AddComponent<Footsteps>());
 
@@ -208,7 +209,10 @@ public static class Scenes
         if (name == "ConfirmDialog") root.AddComponent<ConfirmDialog>();
         var menu = Menu(root, 1);
         for (int i = 0; i < items.Length; i++)
-            Fill(Mesh(Child(menu, "Item" + i, 0, 1.5f - 0.6f * i)).AddComponent<HighlightTextureItem>(), items[i] + "_");
+        {
+            var item = Fill(Mesh(Child(menu, "Item" + i, 0, 1.5f - 0.6f * i)).AddComponent<HighlightTextureItem>(), items[i] + "_");
+            item.renderer.material.mainTexture = item.itemTexture;
+        }
     });
 
     // CharacterDialog and LevelSelectDialog: a CharacterDialog over a "Menu" of PortraitItems.

@@ -314,7 +314,7 @@ public class CombatBehaviour : MonoBehaviour {
 		// maxUltra.
 		state.ultra -= state.maxUltra;	
 		// WaitCam starts the taunt; afterward waitForUltraTaunt starts the dash, which ends in
-		// startUltraAttack1. startUltraAttack2 is not reached from this chain.
+		// startUltraAttack2.
 		StartCoroutine(WaitCam(0f));	
 	}
 	
@@ -499,6 +499,12 @@ public class CombatBehaviour : MonoBehaviour {
 				// it in the air.
 				Enemy.transform.position = new Vector3( Enemy.transform.position.x ,EnemyPos.y, Enemy.transform.position.z );
 				GameObject.Find("CameraText").GetComponent<CameraTextScript>().showUltraIndicator();
+			}
+			if(input.GetButtonDown(InputUltra1Attack) 
+			   		&& state.ultra >= state.maxUltra / 2 && PlayerBehaviour.groundhit) {
+				StartCoroutine(Ultra1WaitforSound(0.6f));
+				performingUltra = true;
+				attackPressedOnce = true;
 			}
 			if (input.GetButtonDown( InputAttackCrouchLight ) && PlayerBehaviour.crouching && PlayerBehaviour.groundhit) {
 				lastButtonPress = "crouchLightAttack";
@@ -1046,7 +1052,7 @@ public class CombatBehaviour : MonoBehaviour {
 					"time",time,
 		           "easetype","linear",
 				   "onstart","startUltra2",
-				   "oncomplete","startUltraAttack1"
+				   "oncomplete","startUltraAttack2"
 	   		));
 	    } else {
 			if(state.inverse) {
@@ -1055,7 +1061,7 @@ public class CombatBehaviour : MonoBehaviour {
 					   "time",time,
 					   "easetype","linear",
 					   "onstart","startUltra2",
-				 	   "oncomplete","startUltraAttack1"
+				 	   "oncomplete","startUltraAttack2"
 				));
 			} else {
 				iTween.MoveTo(gameObject,iTween.Hash(
@@ -1063,7 +1069,7 @@ public class CombatBehaviour : MonoBehaviour {
 					   "time",time,
 					   "easetype","linear",
 					   "onstart","startUltra2",
-				 	   "oncomplete","startUltraAttack1"
+				 	   "oncomplete","startUltraAttack2"
 				));
 			}
 	    }

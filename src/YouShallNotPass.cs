@@ -38,7 +38,7 @@ public class YouShallNotPass : MonoBehaviour {
 
 	void OnTriggerEnter(Collider other)
 	{
-		if (other.transform.name == "HitboxPlayer 1" || other.transform.name == "HitboxPlayer 2") 
+		if (other.transform.name + other.transform.root.name == "HitboxPlayer 1" || other.transform.name + other.transform.root.name == "HitboxPlayer 2") 
 		{
 			active = true;
 
@@ -68,7 +68,7 @@ public class YouShallNotPass : MonoBehaviour {
 		// This is cleared on any collider's exit, not only hitboxes.
 		active = false;
 
-		if (other.transform.name == "HitboxPlayer 1" || other.transform.name == "HitboxPlayer 2") 
+		if (other.transform.name + other.transform.root.name == "HitboxPlayer 1" || other.transform.name + other.transform.root.name == "HitboxPlayer 2") 
 		{
             other.transform.root.GetComponent<CombatBehaviour>().pushBackPossible = true;
         }

@@ -131,7 +131,8 @@ public class iTween : MonoBehaviour
 			Begin();
 			if (onStart != null) gameObject.SendMessage(onStart);
 		}
-		float t = time > 0f ? Mathf.Clamp01(elapsed / time) : 1f;
+		// The small allowance keeps float sums of frame steps from ending a whole-frame tween a frame late.
+		float t = time > 0f ? Mathf.Clamp01(elapsed / time + 1e-5f) : 1f;
 		Apply(t);
 		if (t >= 1f)
 		{
