@@ -358,7 +358,7 @@ namespace UnityEngine
                 return copy;
             }
             var type = value.GetType();
-            if (!type.IsValueType && type != typeof(string) && type.IsSerializable)
+            if (!type.IsValueType && type != typeof(string) && type.IsDefined(typeof(SerializableAttribute), false))
             {
                 var copy = Activator.CreateInstance(type, true);
                 foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
