@@ -18,14 +18,12 @@ namespace UnityEngine
         readonly Dictionary<string, float> m_floats = new Dictionary<string, float>();
         readonly Dictionary<string, Vector2> m_offsets = new Dictionary<string, Vector2>();
         public Texture mainTexture;
-        public Color color = Color.white;
 
         public Material() { name = "Material"; }
         public Material(Material source)
         {
             name = source.name;
             mainTexture = source.mainTexture;
-            color = source.color;
             foreach (var p in source.m_floats) m_floats[p.Key] = p.Value;
             foreach (var p in source.m_offsets) m_offsets[p.Key] = p.Value;
         }
@@ -50,8 +48,6 @@ namespace UnityEngine
         Material m_material;
         bool m_instanced;
         public bool enabled = true;
-
-        public Material sharedMaterial { get { return m_material; } set { m_material = value; m_instanced = false; } }
 
         /// <summary>This renderer's own copy of its material, made on first use, as in the engine.</summary>
         public Material material

@@ -427,12 +427,6 @@ namespace UnityEngine
             return c;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner)
-        {
-            foreach (var c in s_coroutines)
-                if (ReferenceEquals(c.m_owner, owner)) c.m_done = true;
-        }
-
         static void Advance(Coroutine c)
         {
             try
@@ -479,7 +473,7 @@ namespace UnityEngine
 
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
-            s_invokes.RemoveAll(i => ReferenceEquals(i.Owner, owner) && (method == null || i.Method == method));
+            s_invokes.RemoveAll(i => ReferenceEquals(i.Owner, owner) && i.Method == method);
         }
 
         static void RunInvokes()
@@ -713,19 +707,16 @@ namespace UnityEngine
         public static int width = 1280;
         public static int height = 720;
         public static bool showCursor = true;
-        public static bool fullScreen;
         public static void SetResolution(int w, int h, bool fullscreen)
         {
             width = w;
             height = h;
-            fullScreen = fullscreen;
         }
     }
 
     public static class Debug
     {
         public static void Log(object message) { Engine.Log(message == null ? "Null" : message.ToString()); }
-        public static void LogWarning(object message) { Engine.Log("warning: " + message); }
         public static void LogError(object message) { Engine.Log("error: " + message); }
     }
 }

@@ -45,9 +45,7 @@ namespace UnityEngine
         static string Name(Texture t) { return t == null ? "" : t.name; }
 
         public static void Box(Rect position, string text) { Record("box", position, text); }
-        public static void Box(Rect position, Texture image) { Record("box", position, Name(image)); }
         public static void Box(Rect position, Texture image, GUIStyle style) { Record("box", position, Name(image)); }
-        public static void Label(Rect position, string text) { Record("label", position, text); }
 
         /// <summary>Draws a button; there is no mouse here, so it is never clicked.</summary>
         public static bool Button(Rect position, string text)

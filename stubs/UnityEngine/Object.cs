@@ -100,13 +100,6 @@ namespace UnityEngine
                 if (type.IsInstanceOfType(c)) return c;
             return null;
         }
-        public T[] GetComponents<T>() where T : Component
-        {
-            var list = new List<T>();
-            foreach (var c in m_components)
-                if (c is T) list.Add((T)c);
-            return list.ToArray();
-        }
 
         /// <summary>This object's and its active descendants' components, depth first in child order.</summary>
         public T[] GetComponentsInChildren<T>() where T : Component
@@ -198,17 +191,15 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-        public void StopAllCoroutines() { Engine.StopCoroutines(this); }
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1); }
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             Engine.AddInvoke(this, methodName, time, repeatRate);
         }
-        public void CancelInvoke() { Engine.CancelInvoke(this, null); }
         public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
     }
 
-    public sealed class Transform : Component, IEnumerable
+    public sealed class Transform : Component
     {
         internal Transform m_parent;
         internal readonly List<Transform> m_children = new List<Transform>();
@@ -234,7 +225,6 @@ namespace UnityEngine
         public Transform root { get { return m_parent == null ? this : m_parent.root; } }
         public int childCount { get { return m_children.Count; } }
         public Transform GetChild(int index) { return m_children[index]; }
-        public IEnumerator GetEnumerator() { return m_children.ToArray().GetEnumerator(); }
 
         /// <summary>A direct child by name, active or not.</summary>
         public Transform Find(string name)
@@ -268,8 +258,6 @@ namespace UnityEngine
             get { return localRotation.eulerAngles; }
             set { localRotation = Quaternion.Euler(value); }
         }
-
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
         public Vector3 InverseTransformPoint(Vector3 p)
