@@ -21,13 +21,7 @@ public class FightTests : GameTest
     // Loads the stage with two humans, runs past the 3 s start and puts the fighters at x1 and x2.
     static void Fight(float x1 = -3, float x2 = 3)
     {
-        LoadScene("Dinerstage_PC");
-        var level = Find<Level>("Level");
-        LevelSetup.p1_prefab = level.player1Character;
-        LevelSetup.p2_prefab = level.player2Character;
-        LevelSetup.m_multiplayer = true;
-        LoadScene("Dinerstage_PC");
-        Run(3.1f);
+        StartTwoHumanFight(3.1f);
         P1.transform.position = new Vector3(x1, 0, 0);
         P2.transform.position = new Vector3(x2, 0, 0);
         Step();

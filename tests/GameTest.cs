@@ -18,5 +18,17 @@ public abstract class GameTest : IDisposable
 
     public void Dispose() { Engine.Reset(); }
 
+    /// <summary>The diner stage with both fighters human, as the menu sets up multiplayer, run past its 3 s start.</summary>
+    protected static void StartTwoHumanFight(float seconds = 3.2f)
+    {
+        Engine.LoadScene("Dinerstage_PC");
+        var level = Find<Level>("Level");
+        LevelSetup.p1_prefab = level.player1Character;
+        LevelSetup.p2_prefab = level.player2Character;
+        LevelSetup.m_multiplayer = true;
+        Engine.LoadScene("Dinerstage_PC");
+        Engine.Run(seconds);
+    }
+
     protected static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 }

@@ -12,16 +12,9 @@ public class RoundTests : GameTest
     static bool Banner(string name) => GameObject.Find(name).guiTexture.enabled;
     static bool Drawn(string kind, string content) => Engine.Draws.Any(d => d.Kind == kind && d.Content == content);
 
-    // The diner stage with both fighters human, past the 3 s intro that holds their input.
     void StartFight()
     {
-        Engine.LoadScene("Dinerstage_PC");
-        var level = Find<Level>("Level");
-        LevelSetup.p1_prefab = level.player1Character;
-        LevelSetup.p2_prefab = level.player2Character;
-        LevelSetup.m_multiplayer = true;
-        Engine.LoadScene("Dinerstage_PC");
-        Engine.Run(3.2f);
+        StartTwoHumanFight();
         game = GameObject.Find("GameStateStuff").GetComponent<GameControllerScript>();
     }
 

@@ -9,16 +9,9 @@ public class UltraTests : GameTest
     State s1, s2;
     CombatBehaviour c1, c2;
 
-    // The diner stage with both fighters human, past the 3 s intro that holds their input.
     void StartFight()
     {
-        Engine.LoadScene("Dinerstage_PC");
-        var level = Find<Level>("Level");
-        LevelSetup.p1_prefab = level.player1Character;
-        LevelSetup.p2_prefab = level.player2Character;
-        LevelSetup.m_multiplayer = true;
-        Engine.LoadScene("Dinerstage_PC");
-        Engine.Run(3.2f);
+        StartTwoHumanFight();
         p1 = GameObject.Find("Player 1"); p2 = GameObject.Find("Player 2");
         s1 = p1.GetComponent<State>(); s2 = p2.GetComponent<State>();
         c1 = p1.GetComponent<CombatBehaviour>(); c2 = p2.GetComponent<CombatBehaviour>();
