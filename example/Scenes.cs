@@ -243,7 +243,7 @@ public static class Scenes
         return menu;
     }
 
-    static void Ouya() => Fill(Obj("OuyaGameObject").AddComponent<IAPDetail>()).productName = "haymaker_full_game";
+    static void Ouya() => Fill(Obj("OuyaGameObject").AddComponent<IAPDetail>()).productName = "full_game";
 
     static GameObject SoundStuff()
     {
