@@ -34,6 +34,8 @@ public class Level : MonoBehaviour {
     
     public void init(GameObject player1Character, GameObject player2Character, bool player1AI, bool player2AI)
     {
+        this.player1Character = player1Character;
+        this.player2Character = player2Character;
         orientation_p1 = GameObject.Find("Player1Position").transform;
         orientation_p2 = GameObject.Find("Player2Position").transform;
         

@@ -103,4 +103,22 @@ public class UltraTests : GameTest
         Assert.Equal(-3, p1.transform.position.x, 2);
         Assert.Equal(s2.maxHealth, s2.health);
     }
+
+    [Fact]
+    public void Ultra2AnnouncesTheCharacterChosenInTheMenu()
+    {
+        Engine.LoadScene("Dinerstage_PC");
+        var level = Find<Level>("Level");
+        Assert.NotEqual(level.player1Character, level.player2Character);
+        LevelSetup.p1_prefab = LevelSetup.p2_prefab = level.player1Character;   // as the menu sets two of the same
+        LevelSetup.m_multiplayer = true;
+        Engine.LoadScene("Dinerstage_PC");
+        Engine.Run(3.2f);
+        var s2 = GameObject.Find("Player 2").GetComponent<State>();
+        s2.ultra = s2.maxUltra;
+        Engine.TakeSounds();
+        Engine.Press("Player 2 Ultra2Attack");
+        Engine.Step();
+        Assert.Contains(Engine.TakeSounds(), s => s.StartsWith("ultraAnnounce" + LevelSetup.p2_prefab.name + " "));
+    }
 }
