@@ -8,6 +8,7 @@ using UnityEngine;
 public static class Program
 {
     static readonly Dictionary<Renderer, string> shownRenderers = new Dictionary<Renderer, string>();
+    static readonly Dictionary<Transform, string[]> shownTransforms = new Dictionary<Transform, string[]>();
 
     public static void Main(string[] args)
     {
@@ -45,7 +46,8 @@ public static class Program
 
     static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 
-    // One block per wait: scene, time and fade, then draws, banners, changed renderers, animations, sounds, log.
+    // One block per wait: scene, time and fade, then draws, banners, changed renderers, moved objects, animations,
+    // sounds, log.
     static void Print()
     {
         Console.WriteLine("--- " + Engine.LoadedScene + " t=" + F(Time.time) + " fade=" + F(CameraFade.Alpha));
@@ -68,12 +70,33 @@ public static class Program
             if (r == null) continue;
             seen.Add(r);
             var m = r.material;
-            string state = (r.enabled ? "" : "hidden ") + (m == null ? "-" : m.name + (m.mainTexture != null ? " '" + m.mainTexture.name + "'" : ""));
+            string state = (r.enabled ? "" : "hidden ") + (m == null ? "-" : m.name + (m.mainTexture != null ? " '" + m.mainTexture.name + "'" : "")
+                + string.Concat(m.TextureOffsets.Select(o => " offset " + o.Key + " " + F(o.Value.x) + "," + F(o.Value.y))));
             if (!shownRenderers.TryGetValue(r, out var last) || last != state)
                 Console.WriteLine("  renderer " + PathOf(g.transform) + ": " + state);
             shownRenderers[r] = state;
         }
         foreach (var r in shownRenderers.Keys.Where(r => !seen.Contains(r)).ToList()) shownRenderers.Remove(r);
+
+        // Objects with a camera or a script of src/ whose own position, rotation or scale changed since the last
+        // print; the fighters show in the anim lines.
+        var seenTransforms = new HashSet<Transform>();
+        foreach (var g in objects)
+        {
+            var t = g.transform;
+            if (t.root.GetComponentsInChildren<Animation>().Length > 0 || g.camera == null
+                && !g.GetComponentsInChildren<MonoBehaviour>().Any(c => c.gameObject == g && c.GetType().Assembly == typeof(Level).Assembly))
+                continue;
+            seenTransforms.Add(t);
+            var state = new[] { V(t.localPosition), V(t.localEulerAngles), V(t.localScale) };
+            if (shownTransforms.TryGetValue(t, out var before) && !before.SequenceEqual(state))
+                Console.WriteLine("  moved " + PathOf(t) + " at " + V(t.position)
+                    + (before[1] != state[1] ? " rotation " + V(t.eulerAngles) : "")
+                    + (before[2] != state[2] ? " scale " + state[2] : "")
+                    + (g.camera != null && g.camera == Camera.main ? " looks " + V(t.rotation * Vector3.forward) : ""));
+            shownTransforms[t] = state;
+        }
+        foreach (var t in shownTransforms.Keys.Where(t => !seenTransforms.Contains(t)).ToList()) shownTransforms.Remove(t);
 
         foreach (var g in objects)
         {

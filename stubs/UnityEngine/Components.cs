@@ -33,14 +33,8 @@ namespace UnityEngine
         public void SetTextureOffset(string property, Vector2 offset) { m_offsets[property] = offset; }
         public Vector2 GetTextureOffset(string property) { Vector2 v; return m_offsets.TryGetValue(property, out v) ? v : Vector2.zero; }
 
-        /// <summary>The values set on this material, for the host to print.</summary>
-        public override string ToString()
-        {
-            var parts = new List<string> { name, "texture " + (mainTexture == null ? "none" : mainTexture.name) };
-            foreach (var p in m_floats) parts.Add(p.Key + " " + p.Value.ToString("0.###"));
-            foreach (var p in m_offsets) parts.Add(p.Key + " " + p.Value);
-            return string.Join(", ", parts);
-        }
+        /// <summary>The texture offsets set on this material, for the host to print.</summary>
+        public IEnumerable<KeyValuePair<string, Vector2>> TextureOffsets { get { return m_offsets; } }
     }
 
     public class Renderer : Component
