@@ -80,14 +80,12 @@ public static class Program
 
         // Objects with a camera or a script of src/ whose own position, rotation or scale changed since the last
         // print; the fighters show in the anim lines.
-        var seenTransforms = new HashSet<Transform>();
         foreach (var g in objects)
         {
             var t = g.transform;
             if (t.root.GetComponentsInChildren<Animation>().Length > 0 || g.camera == null
                 && !g.GetComponentsInChildren<MonoBehaviour>().Any(c => c.gameObject == g && c.GetType().Assembly == typeof(Level).Assembly))
                 continue;
-            seenTransforms.Add(t);
             var state = new[] { V(t.localPosition), V(t.localEulerAngles), V(t.localScale) };
             if (shownTransforms.TryGetValue(t, out var before) && !before.SequenceEqual(state))
                 Console.WriteLine("  moved " + PathOf(t) + " at " + V(t.position)
@@ -96,7 +94,7 @@ public static class Program
                     + (g.camera != null && g.camera == Camera.main ? " looks " + V(t.rotation * Vector3.forward) : ""));
             shownTransforms[t] = state;
         }
-        foreach (var t in shownTransforms.Keys.Where(t => !seenTransforms.Contains(t)).ToList()) shownTransforms.Remove(t);
+        foreach (var t in shownTransforms.Keys.Where(t => !objects.Contains(t.gameObject)).ToList()) shownTransforms.Remove(t);
 
         foreach (var g in objects)
         {
