@@ -171,7 +171,7 @@ public class Animations : MonoBehaviour {
 				playingAnim = animGetsHitInverse.name;
 			}else{
 				OwnPlayer.transform.Find(playerName).animation.Play(animGetsHit.name,PlayMode.StopAll);
-				playingAnim = animGetsHitInverse.name;
+				playingAnim = animGetsHit.name;
 			}
 			
 			break;
@@ -217,7 +217,7 @@ public class Animations : MonoBehaviour {
 				playingAnim = animGetsHitCrouchInverse.name;
 			}else{
 				OwnPlayer.transform.Find(playerName).animation.CrossFade(animGetsHitCrouch.name, .1f);
-				playingAnim = animGetsHitCrouchInverse.name;
+				playingAnim = animGetsHitCrouch.name;
 			}
 			
 			

@@ -64,7 +64,7 @@ public class AudioManager : MonoBehaviour {
 		
 		AudioSource source=go.AddComponent<AudioSource>();
 		source.clip=clip;
-		source.volume=soundVolume;
+		source.volume=soundVolume*volume;
 		source.pitch=pitch;
 		source.Play();
 
@@ -89,7 +89,7 @@ public class AudioManager : MonoBehaviour {
 		
 		AudioSource source=go.AddComponent<AudioSource>();
 		source.clip=clip;
-		source.volume=soundVolume;
+		source.volume=soundVolume*volume;
 		source.pitch=pitch;
 		source.Play();
 		

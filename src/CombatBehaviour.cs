@@ -760,7 +760,7 @@ public class CombatBehaviour : MonoBehaviour {
 	void attemptStop(String name) {
 		var completeName = "Anim_" + characterName + "_" + name;
 		// A missing state is logged instead of thrown, so characters without some of these clips
-		// still work; ReplayAnims has no such check.
+		// still work; ReplayAnims skips them.
 		var anim = self.animation[completeName];
 		if(anim != null) {
 			anim.speed = 0;
@@ -771,18 +771,18 @@ public class CombatBehaviour : MonoBehaviour {
 	
 	IEnumerator ReplayAnims(float seconds, float lerpDistance) {
 		yield return new WaitForSeconds(seconds);
-		self.animation["Anim_" + characterName + "_AttackLight"].speed = 1;
-		self.animation["Anim_" + characterName + "_AttackLightInverse"].speed = 1;
-		self.animation["Anim_" + characterName + "_AttackMedium"].speed = 1;
-		self.animation["Anim_" + characterName + "_AttackMediumInverse"].speed = 1;
-		self.animation["Anim_" + characterName + "_AttackHeavy"].speed = 1;
-		self.animation["Anim_" + characterName + "_AttackHeavyInverse"].speed = 1;
-		self.animation["Anim_" + characterName + "_CrouchAttackLight"].speed = 1;
-		self.animation["Anim_" + characterName + "_CrouchAttackLightInverse"].speed = 1;
-		self.animation["Anim_" + characterName + "_CrouchAttackMedium"].speed = 1;
-		self.animation["Anim_" + characterName + "_CrouchAttackMediumInverse"].speed = 1;
-		self.animation["Anim_" + characterName + "_CrouchAttackHeavy"].speed = 1;
-		self.animation["Anim_" + characterName + "_CrouchAttackHeavyInverse"].speed = 1;
+		self.animation["Anim_" + characterName + "_AttackLight"]?.speed = 1;
+		self.animation["Anim_" + characterName + "_AttackLightInverse"]?.speed = 1;
+		self.animation["Anim_" + characterName + "_AttackMedium"]?.speed = 1;
+		self.animation["Anim_" + characterName + "_AttackMediumInverse"]?.speed = 1;
+		self.animation["Anim_" + characterName + "_AttackHeavy"]?.speed = 1;
+		self.animation["Anim_" + characterName + "_AttackHeavyInverse"]?.speed = 1;
+		self.animation["Anim_" + characterName + "_CrouchAttackLight"]?.speed = 1;
+		self.animation["Anim_" + characterName + "_CrouchAttackLightInverse"]?.speed = 1;
+		self.animation["Anim_" + characterName + "_CrouchAttackMedium"]?.speed = 1;
+		self.animation["Anim_" + characterName + "_CrouchAttackMediumInverse"]?.speed = 1;
+		self.animation["Anim_" + characterName + "_CrouchAttackHeavy"]?.speed = 1;
+		self.animation["Anim_" + characterName + "_CrouchAttackHeavyInverse"]?.speed = 1;
 	
 		if(Enemy.GetComponent<CombatBehaviour>().pushBackPossible) {
 			// The push distance is this hit's lerp plus AttackLerp, e.g. 0.2 + 0.1 = 0.3 units
@@ -842,9 +842,9 @@ public class CombatBehaviour : MonoBehaviour {
 		GetComponent<State>().increaseUltra(ultraGainGotHit * ultraMulitplier);
 		if(GetComponent<PlayerBehaviour>().crouching == false) {	
 			AnimationScript.animationState = 6;
-			// A standing fighter waits on the crouch clip length while a crouching one waits on
+			// A standing fighter waits on the hit clip length while a crouching one waits on
 			// the inverse crouch clip; the wait ends 0.3 seconds before the clip does.
-			StartCoroutine(waitTime(AnimationScript.animGetsHitCrouch.length - 0.3f));
+			StartCoroutine(waitTime(AnimationScript.animGetsHit.length - 0.3f));
 		}
 		else {
 			AnimationScript.animationState = 10;

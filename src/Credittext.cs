@@ -12,9 +12,9 @@ public class Credittext : MonoBehaviour {
 
 
 	void Update () {
-		// The offset grows with time since startup, e.g. 10 s at speed 0.5 shifts the texture by
+		// The offset grows with time from its start, e.g. 10 s at speed 0.5 shifts the texture by
 		// 5.
-		offset = Time.time * scrollSpeed;
+		offset += Time.deltaTime * scrollSpeed;
 		renderer.material.SetTextureOffset ("_Diffuse", new Vector2(0,offset));
 	}
 }

@@ -85,13 +85,13 @@ public class EffectHandler : MonoBehaviour {
 			{
 				ParticleBloodLeft.transform.position = StartPos;
 				ParticleBloodLeft.Play();
-				StopParticle(timeMedium, "ParticleBlood");
+				StopParticle(timeBlood, "ParticleBlood");
 			}
 			else
 			{
 				ParticleBloodRight.transform.position = StartPos;
 				ParticleBloodRight.Play();
-				StopParticle(timeMedium, "ParticleBlood");
+				StopParticle(timeBlood, "ParticleBlood");
 			}
 			break;
 		case 4: //HeavyAtack
@@ -168,7 +168,7 @@ public class EffectHandler : MonoBehaviour {
 		case 6:
 			// The get-hit voice is chosen and played half a second later in WaitGetHit.
 			StartCoroutine(WaitGetHit(0.5f));
-			break;
+			return;
 		case 7:
 
 			randomhelper = ReturnRandom(3f);

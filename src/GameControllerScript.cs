@@ -92,6 +92,7 @@ public class GameControllerScript: MonoBehaviour {
 	/// </summary>
 	public void Playerwon(GameObject tag)
 	{
+		CamBehaviour = GameObject.Find ("Main Camera").GetComponent<CameraBehaviour> ();
 		if (tag.tag == "Player 1")
 		{
 			P1Score++;

@@ -195,6 +195,7 @@ public class LevelSetup : Dialog {
 		{
 			Destroy(go);
 		}
+		m_activeDialog.Clear();
 	}
 	
 	private void Update()

@@ -85,6 +85,7 @@ public class NewMenu : MonoBehaviour
 			if (Input.GetButtonDown("Player 1 HeavyAttack") || Input.GetButtonDown("Player 2 HeavyAttack") || Input.GetButtonDown ("MenuBack"))
 			{
 				menu=false;
+				PauseGame();
 				gameController.joystickConnected = false;
 				StartCoroutine(resetEscHack(2f));
 			}
@@ -177,7 +178,7 @@ public class NewMenu : MonoBehaviour
 			SoundStuff = GameObject.Find("SoundStuff");
 			SoundStuff.GetComponent<AudioManager>().audio.volume= 0;
 		}
-		if(Sound)
+		else if(Sound)
 		{
 			AudioListener.pause =false;
 			SoundStuff.GetComponent<AudioManager>().audio.volume= 1;
@@ -186,11 +187,16 @@ public class NewMenu : MonoBehaviour
 		
 		Controlls=false;
 		
-		pauseFilter.enabled = false;
+		pauseFilter.enabled = menu;
 	}
 	
 	void Delay()
 	{
 		mainMenu.isCheckingJoy=false;
+	}
+
+	void OnDestroy()
+	{
+		AudioListener.pause = false;
 	}
 }

@@ -493,9 +493,7 @@ public class PlayerBehaviour : MonoBehaviour
 
 				if (controller.isGrounded && !coolDown && !punched && !blocking && !dashing && input.GetAxis(InputVertical) > 0.6f)
 				{	
-					// With a threshold of 0.3, the first test already covers every value below
-					// -0.3.
-					if(input.GetAxis(InputHorizontal) < 0.3f || input.GetAxis(InputHorizontal) < -0.3f)
+					if(input.GetAxis(InputHorizontal) < 0.3f && input.GetAxis(InputHorizontal) > -0.3f)
 					{
 						groundhit = false;
 						coolDown = true;

@@ -47,6 +47,7 @@ public class YouShallNotPass : MonoBehaviour {
 			// CheckForInput pins x to this entry position.
 			pos = other.transform.root.position;
 
+            if (player != null) player.GetComponent<PlayerBehaviour>().dashBackPossible = true;
             player = other.transform.root.gameObject;
 
             other.transform.root.GetComponent<CombatBehaviour>().pushBackPossible = false;
@@ -55,21 +56,20 @@ public class YouShallNotPass : MonoBehaviour {
 
 	void OnTriggerStay(Collider other)
 	{
-		// This picks up any collider without checking its name, and pos keeps its last value.
-		if (player == null) 
+		// A hitbox still inside after the player was released is pinned where it is now.
+		if (player == null && (other.transform.name + other.transform.root.name == "HitboxPlayer 1" || other.transform.name + other.transform.root.name == "HitboxPlayer 2")) 
 		{
 			active = true;
+			pos = other.transform.root.position;
 			player = other.transform.root.gameObject;
 		}
 	}
 
 	void OnTriggerExit(Collider other)
 	{
-		// This is cleared on any collider's exit, not only hitboxes.
-		active = false;
-
 		if (other.transform.name + other.transform.root.name == "HitboxPlayer 1" || other.transform.name + other.transform.root.name == "HitboxPlayer 2") 
 		{
+			active = false;
             other.transform.root.GetComponent<CombatBehaviour>().pushBackPossible = true;
         }
     }

@@ -21,5 +21,7 @@ public class AudioManagerTests : GameTest
         Assert.False(source.gameObject);
         Assert.Null(manager.Play("noSuchClip", emitter.transform));
         Assert.Empty(Engine.TakeSounds());
+        Assert.Equal(0.3f, manager.Play("hitSound", emitter.transform, 0.3f).volume);
+        Assert.Equal(0.3f, manager.Play("hitSound", Vector3.zero, 0.3f).volume);
     }
 }

@@ -121,6 +121,15 @@ public class FightTests : GameTest
     }
 
     [Fact]
+    public void UpWithASidewaysPushNearTheWallDoesNotJumpStraightUp()
+    {
+        Fight(-9.5f, 3);
+        Hold("Player 1 Vertical", 1); Hold("Player 1 Horizontal", -1);
+        Run(0.4f);
+        Assert.Equal(0, P1.transform.position.y, 3);
+    }
+
+    [Fact]
     public void ForwardJumpPassesTheEnemyOverJumpTimeAndBothTurn()
     {
         Fight(-3, 0);
@@ -162,6 +171,28 @@ public class FightTests : GameTest
     }
 
     [Fact]
+    public void EdgeTriggerPinsOnlyHitboxesAndReleasesAFighterItLetsGo()
+    {
+        Fight(-9.5f, 3);
+        var walker = P1.GetComponent<PlayerBehaviour>();
+        var cart = new GameObject("Cart");
+        cart.AddComponent<CharacterController>();
+        cart.transform.position = new Vector3(-11.3f, 0, 0);
+        Run(0.1f);
+        Assert.DoesNotContain(TakeLog(), l => l.StartsWith("error"));   // the cart is not pinned
+        Hold("Player 1 Horizontal", -1);
+        Run(1.5f);
+        cart.transform.position = new Vector3(0, 10, 0);
+        Step();
+        Assert.False(walker.dashBackPossible);   // the cart leaving does not release the fighter still inside
+        P2.transform.position = new Vector3(-11.3f, 0, 0);
+        Step();
+        Hold("Player 1 Horizontal", 1);
+        Run(0.5f);
+        Assert.True(walker.dashBackPossible);   // the second fighter's entry released the first
+    }
+
+    [Fact]
     public void MediumHitCostsHealthFillsMetersFreezesClipsPushesAndShowsEffects()
     {
         Fight(-0.7f, 0.7f);
@@ -181,6 +212,16 @@ public class FightTests : GameTest
         Assert.Equal(1, clip.speed);
         Assert.Contains(TakeSounds(), s => s.StartsWith("getHitSound"));
         Run(0.5f);
+        Assert.InRange(X(P2), 0.78f, 0.81f);
+    }
+
+    [Fact]
+    public void AHitFromAFighterWithoutTheAttackStatesStillPushesTheEnemy()
+    {
+        Fight(-0.7f, 0.7f);
+        P1.GetComponent<CombatBehaviour>().characterName = "Stranger";
+        Press("Player 1 MediumAttack");
+        Run(1.05f);
         Assert.InRange(X(P2), 0.78f, 0.81f);
     }
 

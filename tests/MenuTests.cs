@@ -99,6 +99,22 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void BackWhileTheStageLoadsBringsANewMainMenu()
+    {
+        Open();
+        Tap("Player 1 Block");
+        Tap("Player 1 Block");
+        Tap("Player 1 Block");
+        Engine.Run(0.3f);
+        Tap("Player 1 Block");
+        Assert.NotNull(GameObject.Find("LoadingPlane(Clone)"));
+
+        Tap("MenuBack");
+        Assert.Null(GameObject.Find("LoadingPlane(Clone)"));
+        Assert.NotNull(GameObject.Find(MainMenu));
+    }
+
+    [Fact]
     public void BackOnTheMainMenuAsksBeforeQuitting()
     {
         Open();

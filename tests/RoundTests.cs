@@ -141,6 +141,7 @@ public class RoundTests : GameTest
         Engine.Press("Menu");
         Engine.Step();
         Assert.True(menu.menu);
+        Assert.True(AudioListener.pause && Find<BlurEffect>("Main Camera").enabled);
         Assert.True(Drawn("box", "> Restart <"));
         Assert.True(Drawn("button", "Controls") && Drawn("button", "MainMenu"));
 
@@ -165,6 +166,7 @@ public class RoundTests : GameTest
         Engine.Press("Player 1 HeavyAttack");
         Engine.Step();
         Assert.False(menu.menu);
+        Assert.False(AudioListener.pause || Find<BlurEffect>("Main Camera").enabled);
         Engine.Hold("Player 1 Horizontal", 1);
         Engine.Run(0.3f);
         Assert.True(P(1).transform.position.x > -2.9f);
@@ -186,6 +188,7 @@ public class RoundTests : GameTest
         Assert.False(p1);
         Assert.Equal("Dinerstage_PC", Engine.LoadedScene);
         Assert.False(Find<NewMenu>("Main Camera").menu);
+        Assert.False(AudioListener.pause);
     }
 
     [Fact]
