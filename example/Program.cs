@@ -100,10 +100,7 @@ public static class Program
         {
             var a = g.GetComponent<Animation>();
             if (a == null) continue;
-            string playing = "";
-            foreach (AnimationState s in a)
-                if (a.IsPlaying(s.name)) playing = s.name;
-            Console.WriteLine("  anim " + PathOf(g.transform) + " " + (playing == "" ? "-" : playing) + " at " + V(g.transform.position));
+            Console.WriteLine("  anim " + PathOf(g.transform) + " " + (a.playing?.name ?? "-") + " at " + V(g.transform.position));
         }
 
         foreach (var s in Engine.TakeSounds()) Console.WriteLine("  sound " + s);

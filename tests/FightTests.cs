@@ -12,7 +12,6 @@ public class FightTests : GameTest
     static State S(GameObject g) => g.GetComponent<State>();
     static float X(GameObject g) => g.transform.position.x;
     static float Facing(GameObject g) => g.transform.TransformDirection(Vector3.right).x;
-    static string Playing(GameObject g) => g.transform.Find("Body").animation.playing?.name;
     static Material Bar(int player, string part) => GameObject.Find("HealthBarP" + player).transform.Find(part).renderer.material;
     static bool Shown(int player, string part) => GameObject.Find("HealthBarP" + player).transform.Find(part).renderer.enabled;
     // The one bar texture drawn in the last frame at that height (health bars 50-52 px, meters 22 px).

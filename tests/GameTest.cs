@@ -30,5 +30,8 @@ public abstract class GameTest : IDisposable
         Engine.Run(seconds);
     }
 
+    /// <summary>The clip a fighter's Body plays now, or null.</summary>
+    protected static string Playing(GameObject g) => g.transform.Find("Body").animation.playing?.name;
+
     protected static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 }

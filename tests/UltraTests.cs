@@ -18,7 +18,6 @@ public class UltraTests : GameTest
     }
 
     static int AnimState(GameObject g) => g.GetComponent<Animations>().animationState;
-    static string Playing(GameObject g) => g.transform.Find("Body").animation.playing?.name;
 
     [Fact]
     public void Ultra2FromAFullMeterLandsRepeatedHitsAndTheEnemyGetsUp()

@@ -170,7 +170,7 @@ namespace UnityEngine
         public float length;
     }
 
-    public class Animation : Behaviour, ITimed, System.Collections.IEnumerable
+    public class Animation : Behaviour, ITimed
     {
         readonly Dictionary<string, AnimationState> m_states = new Dictionary<string, AnimationState>();
         AnimationState m_playing;
@@ -184,8 +184,6 @@ namespace UnityEngine
         {
             get { AnimationState s; return m_states.TryGetValue(name, out s) ? s : null; }
         }
-
-        public System.Collections.IEnumerator GetEnumerator() { return new List<AnimationState>(m_states.Values).GetEnumerator(); }
 
         /// <summary>The state that plays now, or null.</summary>
         public AnimationState playing { get { return m_playing; } }
