@@ -704,7 +704,7 @@ public class CombatBehaviour : MonoBehaviour {
 		
 		// Crouching attacks only fail against a crouch guard, standing attacks against either
 		// guard state checked below; all other cases lead to GotHitBlock.
-		if(PlayerBehaviour.crouching && ((Transform)(Enemy.transform.root)).GetComponent<CombatBehaviour>().blockCrouch == false) {
+		if(PlayerBehaviour.crouching && Enemy.transform.root.GetComponent<CombatBehaviour>().blockCrouch == false) {
 			// Hits during an ultra give no meter and do not pause the attack animations.
 			if(performingUltra == false && performingUltra2 == false) {
 				state.increaseUltra(ultraGainHit * ultraMulitplier);
@@ -712,7 +712,7 @@ public class CombatBehaviour : MonoBehaviour {
 			}
 			Enemy.GetComponent<CombatBehaviour>().GotHit(damage, CollisionPoint, ultraMulitplier);
 		}
-		else if (((Transform)(Enemy.transform.root)).GetComponent<CombatBehaviour>().block == false
+		else if (Enemy.transform.root.GetComponent<CombatBehaviour>().block == false
 				&& PlayerBehaviour.crouching == false) {
 			if(performingUltra == false && performingUltra2 == false) {
 				GetComponent<State>().increaseUltra(ultraGainHit * ultraMulitplier);
@@ -720,7 +720,7 @@ public class CombatBehaviour : MonoBehaviour {
 			}
 	    	Enemy.GetComponent<CombatBehaviour>().GotHit(damage, CollisionPoint, ultraMulitplier);
 		}
-		else if(PlayerBehaviour.crouching == false && ((Transform)(Enemy.transform.root)).GetComponent<CombatBehaviour>().blockCrouch) {
+		else if(PlayerBehaviour.crouching == false && Enemy.transform.root.GetComponent<CombatBehaviour>().blockCrouch) {
 			if(performingUltra == false && performingUltra2 == false) {
 				// This branch fills the meter through the bar by object name, not through State as
 				// the other branches do.
@@ -1120,7 +1120,7 @@ public class CombatBehaviour : MonoBehaviour {
 	
 	public string currentAttack() {
 		if(AttackManager.getActiveAttack() != null) {
-			return AttackManager.getActiveAttack().GetType().Name + "";
+			return AttackManager.getActiveAttack().GetType().Name;
 		} else {
 			return String.Empty;
 		}		

@@ -179,7 +179,7 @@ public class LevelSetup : Dialog {
 	{
 		if(m_activeDialog.Count > 0)
 		{
-			m_activeDialog.Peek().SendMessage("setFreeze", (object) freeze);
+			m_activeDialog.Peek().SendMessage("setFreeze", freeze);
 		}
 	}
 	
