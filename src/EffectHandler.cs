@@ -55,7 +55,6 @@ public class EffectHandler : MonoBehaviour {
 	public string UltraS = "=== Ultra ===";
 	public string WinS = "=== Win ===";
 	public string deathS = "=== Death ===";
-	static Dictionary<string, int> dg;
 	
 	void Start () {
 		// Audio is set only 0.2 s after Start, so PlaySound and the sound coroutines need that
@@ -262,28 +261,28 @@ public class EffectHandler : MonoBehaviour {
 	private int ReturnRandom(float max)
 	{
 		float random = UnityEngine.Random.Range(0f,1f);
-		float sixth = 1f / max;
-		if(random <= sixth)
+		float slice = 1f / max;
+		if(random <= slice)
 		{
 			return 1;
 		}
-		else if (random > sixth && random <= (sixth*2))
+		else if (random > slice && random <= (slice*2))
 		{
 			return 2;
 		}
-		else if (random > (sixth*2) && random <= (sixth*3))
+		else if (random > (slice*2) && random <= (slice*3))
 		{
 			return 3;
 		}
-		else if (random > (sixth*3) && random <= (sixth*4))
+		else if (random > (slice*3) && random <= (slice*4))
 		{
 			return 4;
 		}
-		else if (random > (sixth*4) && random <= (sixth*5))
+		else if (random > (slice*4) && random <= (slice*5))
 		{
 			return 5;
 		}
-		else if (random > (sixth*5))
+		else if (random > (slice*5))
 		{
 			return 6;
 		}

@@ -90,10 +90,10 @@ public class GameControllerScript: MonoBehaviour {
 	/// <summary>
 	/// Any tag other than "Player 1" counts as a win for player 2.
 	/// </summary>
-	public void Playerwon(GameObject tag)
+	public void Playerwon(GameObject winner)
 	{
 		CamBehaviour = GameObject.Find ("Main Camera").GetComponent<CameraBehaviour> ();
-		if (tag.tag == "Player 1")
+		if (winner.tag == "Player 1")
 		{
 			P1Score++;
 			// The wait is the winner's win animation plus the loser's death animation minus 0.1 s,

@@ -131,9 +131,9 @@ public class LevelSetup : Dialog {
 		
 	}
 	
-	private void copyTexture(Texture i, Transform o2)
+	private void copyTexture(Texture texture, Transform target)
 	{
-		o2.renderer.material.mainTexture = i;
+		target.renderer.material.mainTexture = texture;
 	}
 	
 	public void levelSelectDialogEnd(CharacterDialog d)

@@ -80,7 +80,7 @@ public class PlayerBehaviour : MonoBehaviour
 
 	void Awake () 
 	{
-		// Created once per fighter and not referenced again in the shown code.
+		// Created once per fighter and not referenced again.
 		moveProxy = new GameObject (); 
 		leftBlock = GameObject.Find ("BlockingVolume Left");
 		rightBlock = GameObject.Find ("BlockingVolume Right");
