@@ -301,7 +301,7 @@ public class Animations : MonoBehaviour {
 	/// </summary>
 	public IEnumerator WaitWinAnim(float seconds){
 		yield return new WaitForSeconds(seconds);
-		animationState = 2;
+		animationState = attack;
 		
 			if(OwnPlayer.GetComponent<State>().inverse){
 				OwnPlayer.transform.Find(playerName).animation.CrossFade(animWinInverse.name, .1f);

@@ -57,7 +57,7 @@ public class AttackManager
 		Character.GetComponent<CombatBehaviour>().punched = true;
 		
 		// State 2 keeps Animations.Checkstate from replacing the attack clip.
-		Character.GetComponent<CombatBehaviour>().AnimationScript.animationState = 2;
+		Character.GetComponent<CombatBehaviour>().AnimationScript.animationState = Animations.attack;
 		
 		activeLerp = ActiveAttack.activeLerp;
 		
@@ -104,7 +104,7 @@ public class AttackManager
 		// Returns to idle unless this fighter has won and the enemy has not, so a win pose is not
 		// cut off.
 		if(!Character.GetComponent<PlayerBehaviour>().won || Character.GetComponent<CombatBehaviour>().Enemy.GetComponent<PlayerBehaviour>().won)
-		{Character.GetComponent<CombatBehaviour>().AnimationScript.animationState = 0;}
+		{Character.GetComponent<CombatBehaviour>().AnimationScript.animationState = Animations.idle;}
 		}
 		// After an ultra, input and blocking come back only while the enemy still has health.
 		if(Character.GetComponent<CombatBehaviour>().performingUltra && Character.GetComponent<CombatBehaviour>().Enemy.GetComponent<State>().health > 0){

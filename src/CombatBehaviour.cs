@@ -284,7 +284,7 @@ public class CombatBehaviour : MonoBehaviour {
 		}
 		
 		performingUltra = true;
-		AnimationScript.animationState = 2;
+		AnimationScript.animationState = Animations.attack;
 		AttackManager.ButtonPressed(InputUltra1Attack);
 	}
 	
@@ -337,7 +337,7 @@ public class CombatBehaviour : MonoBehaviour {
 			Enemy.GetComponent<CombatBehaviour>().blockingPossible = false;
 		}
 		performingUltra = true;
-		AnimationScript.animationState = 2;
+		AnimationScript.animationState = Animations.attack;
 		// The enemy's hitbox is disabled so the repeated HitUltra2 calls are the only hits during
 		// the sequence.
 		Enemy.transform.FindChild("Hitbox").collider.enabled = false;
@@ -492,9 +492,9 @@ public class CombatBehaviour : MonoBehaviour {
 				attackPressedOnce = true;
 				allowInput = false;
 				blockingPossible = false;
-				AnimationScript.animationState = 0;
+				AnimationScript.animationState = Animations.idle;
 				Enemy.GetComponent<CombatBehaviour>().allowInput = false;
-				Enemy.GetComponent<CombatBehaviour>().AnimationScript.animationState = 0;
+				Enemy.GetComponent<CombatBehaviour>().AnimationScript.animationState = Animations.idle;
 				// The enemy is put back to its height at Start so the cutscene does not begin with
 				// it in the air.
 				Enemy.transform.position = new Vector3( Enemy.transform.position.x ,EnemyPos.y, Enemy.transform.position.z );
@@ -841,7 +841,7 @@ public class CombatBehaviour : MonoBehaviour {
 		// attacker.
 		GetComponent<State>().increaseUltra(ultraGainGotHit * ultraMulitplier);
 		if(GetComponent<PlayerBehaviour>().crouching == false) {	
-			AnimationScript.animationState = 6;
+			AnimationScript.animationState = Animations.isHit;
 			// A standing fighter waits on the hit clip length while a crouching one waits on
 			// the inverse crouch clip; the wait ends 0.3 seconds before the clip does.
 			StartCoroutine(waitTime(AnimationScript.animGetsHit.length - 0.3f));
@@ -879,8 +879,8 @@ public class CombatBehaviour : MonoBehaviour {
 					deathOnce = true;
                     transform.FindChild("Hitbox").collider.enabled = false;
                     Enemy.transform.FindChild("Hitbox").collider.enabled = false;
-                	Enemy.GetComponent<Animations>().animationState = 0;		
-					AnimationScript.animationState = 4;
+                	Enemy.GetComponent<Animations>().animationState = Animations.idle;		
+					AnimationScript.animationState = Animations.dying;
 					effect.PlaySound(10);
 					StartCoroutine(Enemy.GetComponent<EffectHandler>().WaitWin(AnimationScript.animDeath.length - 0.1f));
 					Enemy.GetComponent<PlayerBehaviour>().won = true;
@@ -916,7 +916,7 @@ public class CombatBehaviour : MonoBehaviour {
 			deathOnce = true;
             transform.FindChild("Hitbox").collider.enabled = false;
             Enemy.transform.FindChild("Hitbox").collider.enabled = false;
-            Enemy.GetComponent<Animations>().animationState = 0;		
+            Enemy.GetComponent<Animations>().animationState = Animations.idle;		
             StartCoroutine(waitTimeAfterDeath(0));
 			effect.PlaySound(10);
 			if(GlobalGameController.P1Score != 2 || GlobalGameController.P2Score != 2) {
@@ -964,7 +964,7 @@ public class CombatBehaviour : MonoBehaviour {
 	IEnumerator WaitGetsUp(float seconds) {
 		yield return new WaitForSeconds(seconds);
 		getsUp = false;
-		AnimationScript.animationState = 0;
+		AnimationScript.animationState = Animations.idle;
 	}
 	
 	
@@ -983,7 +983,7 @@ public class CombatBehaviour : MonoBehaviour {
 	
 	IEnumerator waitTimeBlock(float seconds) {
 		yield return new WaitForSeconds(seconds);
-		AnimationScript.animationState = 2;
+		AnimationScript.animationState = Animations.attack;
  	
 		// After the block reaction the guard stays only if the button is still held.
 		if(input.GetButton(InputBlock)) 
@@ -1034,7 +1034,7 @@ public class CombatBehaviour : MonoBehaviour {
 	
 	IEnumerator waitForUltraTaunt(float seconds) {
 		yield return new WaitForSeconds(seconds);
-		AnimationScript.animationState = 0;
+		AnimationScript.animationState = Animations.idle;
 		StartCoroutine(waitForUltraMoveTo(0.3f));
 	}
 	

@@ -25,7 +25,7 @@ public class Footsteps : MonoBehaviour
 		// Update is called once per frame
 		void Update ()
 		{				
-				if (Player.GetComponent<Animations>().animationState == 1 || Player.GetComponent<Animations>().animationState == 3) {
+				if (Player.GetComponent<Animations>().animationState == Animations.walkForward || Player.GetComponent<Animations>().animationState == Animations.walkBack) {
 						active = true;
 				} else {
 						active = false;

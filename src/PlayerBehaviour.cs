@@ -410,7 +410,7 @@ public class PlayerBehaviour : MonoBehaviour
 			CombatBehaviour.attackPressedOnce = false;		//set forbidden state to false
 
 			CombatBehaviour.punched = false;
-			AnimationScript.animationState = 0;		    //reset animation state to stop after landing 
+			AnimationScript.animationState = Animations.idle;		    //reset animation state to stop after landing 
 
 			ShakeCam.LandingShake(POwn.name);
 			effect.landingdust ();
@@ -455,7 +455,7 @@ public class PlayerBehaviour : MonoBehaviour
 
 					if(input.GetAxis(InputHorizontal) != 0 && !punched && !blocking && enableGravity)
 					{
-						AnimationScript.animationState = 3;
+						AnimationScript.animationState = Animations.walkBack;
 					}
 				} 					 
 				else 
@@ -470,12 +470,12 @@ public class PlayerBehaviour : MonoBehaviour
 
 					if(input.GetAxis(InputHorizontal) != 0 && !punched && !blocking && enableGravity)
 					{
-						AnimationScript.animationState = 1;
+						AnimationScript.animationState = Animations.walkForward;
 					} 
 				}
 				if(input.GetAxis(InputHorizontal) == 0 && !punched && !getsHit && !jumpOnce && controller.isGrounded && !CombatBehaviour.getsUp && !crouching && !CombatBehaviour.deathOnce && !Enemy.GetComponent<CombatBehaviour>().performingUltra)
 				{
-					AnimationScript.animationState = 0;
+					AnimationScript.animationState = Animations.idle;
 				}
 
 				//linken und rechten Rand im Viewport als Begrenzung			
@@ -500,7 +500,7 @@ public class PlayerBehaviour : MonoBehaviour
 						transform.GetComponent<EffectHandler>().landingdust ();
 
 						effect.PlaySound(2);
-						AnimationScript.animationState = 5;
+						AnimationScript.animationState = Animations.jump;
 						moveDirection.y = jumpSpeed;
 						// Blocks another jump for 2 seconds.
 						StartCoroutine(CoolDown(2f));	
@@ -515,7 +515,7 @@ public class PlayerBehaviour : MonoBehaviour
 			if(input.GetAxis (InputVertical) < 0 && !punched && !getsHit && !dashing) //Ducking
 			{
 				crouching = true;
-				AnimationScript.animationState = 7;
+				AnimationScript.animationState = Animations.crouch;
 			}
 			else if(input.GetAxis(InputVertical) >= 0)
 			{
@@ -581,7 +581,7 @@ public class PlayerBehaviour : MonoBehaviour
 					GetComponent<CharacterController>().collider.enabled = false; 
 					StartCoroutine(WaitJumpForward(jumpTime));
 
-					AnimationScript.animationState = 5; 
+					AnimationScript.animationState = Animations.jump; 
 
 					// Gives JumpDistance the sign that points toward the facing direction:
 					// negative when not inverse, positive when inverse.
@@ -635,7 +635,7 @@ public class PlayerBehaviour : MonoBehaviour
 		// back to idle.
 		if(state.health > 0)
 		{
-			AnimationScript.animationState = 0;
+			AnimationScript.animationState = Animations.idle;
 		}
 		ShakeCam.LandingShake(POwn.name);
 		transform.GetComponent<EffectHandler>().landingdust ();		//Dust after Jump
@@ -679,7 +679,7 @@ public class PlayerBehaviour : MonoBehaviour
 	IEnumerator Intro(float seconds)
 	{
 		yield return new WaitForSeconds(seconds);
-		AnimationScript.animationState = 0;
+		AnimationScript.animationState = Animations.idle;
 		CombatBehaviour.blockingPossible = true;
 	}
 
