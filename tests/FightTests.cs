@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static UnityEngine.Engine;
 
-// Issue 5: a fight on Dinerstage_PC, mostly between two humans (no random AI choices).
+// A fight on Dinerstage_PC, mostly between two humans (no random AI choices).
 public class FightTests : GameTest
 {
     static GameObject P1 => GameObject.Find("Player 1");

@@ -1,4 +1,4 @@
-// Rounds and match end, replay menu, pause menu, pad unplugged (issue 7), on the diner stage with both
+// Rounds and match end, replay menu, pause menu, pad unplugged, on the diner stage with both
 // fighters human (as the menu sets up multiplayer). Knockouts come from a light attack on a fighter left at 5 health.
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Issue 8: the computer opponent, the CharacterTest and DebugMenu scenes, the PC menu and the scene helpers.
+// The computer opponent, the CharacterTest and DebugMenu scenes, the PC menu and the scene helpers.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Ultras (issue 6): the second ultra's cutscene, dash and repeated hits, the first ultra's dash and hand
+// Ultras: the second ultra's cutscene, dash and repeated hits, the first ultra's dash and hand
 // touch, and the meter each needs. Both fighters human (as the menu sets up multiplayer), so nothing random acts.
 using UnityEngine;
 using Xunit;
