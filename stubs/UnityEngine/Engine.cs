@@ -568,8 +568,6 @@ namespace UnityEngine
             return op;
         }
 
-        internal static int SceneIndex(string name) { return s_sceneNames.IndexOf(name); }
-
         // ---------------------------------------------------------------- physics
 
         internal static IEnumerable<Collider> Colliders()
